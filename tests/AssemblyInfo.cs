@@ -1,0 +1,2 @@
+// The engine is one static world, so tests run one at a time
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
