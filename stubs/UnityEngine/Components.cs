@@ -52,6 +52,8 @@ namespace UnityEngine
 	{
 		public float volume = 1;
 		public bool isPlaying { get; private set; }
+		// The one-shots played, as there is no sound device to hear them
+		public readonly List<AudioClip> shots = new List<AudioClip>();
 
 		public void Play()
 		{
@@ -65,6 +67,7 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip)
 		{
+			shots.Add(clip);
 		}
 	}
 }

@@ -1,0 +1,68 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Starts the scene and plays one session as a player would, printing what the screen shows
+public static class Program
+{
+	public static void Main()
+	{
+		Scene scene = new Scene();
+		RestartGame game = scene.game;
+		Taker taker = scene.taker;
+		LocalizationManager texts = scene.texts;
+		Show("launch", texts.play.text + " | " + texts.best.text + " " + taker.highScoreText.text + " | medals: " + Medals(game));
+
+		game.InicioDeJogo();
+		Show("play", texts.score.text + " " + game.scoreText.text + " | tutorial " + Shown(game.tuto));
+		Scene.Run(2.5f, Scene.Finger(Screen.width * 0.75f));
+		Show("touch right", "catcher at x " + taker.transform.position.x);
+		Scene.Run(4, Scene.Finger(Screen.width * 0.25f));
+		Show("touch left", "catcher at x " + taker.transform.position.x + " | tutorial " + Shown(game.tuto));
+		foreach (GameObject fruit in GameObject.FindGameObjectsWithTag("Fruit"))
+			Show("launched", fruit.name + " at x " + fruit.transform.position.x);
+
+		// Catching is the falling objects' own work: they call Pontuar as they would
+		for (int i = 0; i < 40; i++)
+			taker.Pontuar(1);
+		for (int i = 0; i < 3; i++)
+			taker.Pontuar(5);
+		Show("catches", texts.score.text + " " + game.scoreText.text + (game.scoreText.color.r == 1 ? " (new best, red)" : string.Empty) + " | " + texts.best.text + " " + taker.highScoreText.text + " | second music layer " + game.secondAudio.volume + " | a launch every " + scene.launcher.time + " s");
+		taker.Pontuar(0);
+		Scene.Run(1);
+		Show("game over", "final score " + game.fScoreText.text + " | medals: " + Medals(game));
+		game.ShowHint();
+		Show("medal hint", Shown(game.medalHint));
+		Scene.Run(2.1f);
+		Show("medal hint", Shown(game.medalHint));
+
+		game.ShareTo("twitter");
+		game.ShareTo("facebook");
+
+		game.ReinicioDeJogo();
+		Show("restart", texts.score.text + " " + game.scoreText.text + " | " + GameObject.FindGameObjectsWithTag("Fruit").Length + " objects falling | final board " + Shown(game.finalGroup));
+		Engine.Frame(0.1f, null, KeyCode.Escape);
+		Show("back button", texts.exitMessage.text + " " + texts.exit.text + " / " + texts.back.text + " | time scale " + Time.timeScale);
+		game.Back();
+		Show("back", "question " + Shown(game.exitQuestion) + " | time scale " + Time.timeScale);
+		Engine.Frame(0.1f, null, KeyCode.Escape);
+		game.Exit();
+		Show("exit", Engine.quit ? "the game quit" : "still running");
+	}
+
+	private static void Show(string step, string screen)
+	{
+		Console.WriteLine("[" + step + "] " + screen);
+	}
+
+	private static string Shown(GameObject gameObject)
+	{
+		return gameObject.activeInHierarchy ? "shown" : "hidden";
+	}
+
+	private static string Medals(RestartGame game)
+	{
+		string medals = (game.StarBrown.GetBool("bronze") ? " bronze" : string.Empty) + (game.StarSilver.GetBool("silver") ? " silver" : string.Empty) + (game.StarGold.GetBool("gold") ? " gold" : string.Empty) + (game.StarDiamond.GetBool("diamond") ? " diamond" : string.Empty);
+		return medals.Length > 0 ? medals.Trim() : "none";
+	}
+}
