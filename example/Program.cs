@@ -1,4 +1,5 @@
 using System;
+using Dreamlo;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,7 +8,9 @@ public static class Program
 {
 	public static void Main()
 	{
+		using DreamloServer server = new DreamloServer("YOUR_DREAMLO_PRIVATE_CODE", "YOUR_DREAMLO_PUBLIC_CODE");
 		Scene scene = new Scene();
+		scene.board.webURL = server.url;
 		RestartGame game = scene.game;
 		Taker taker = scene.taker;
 		LocalizationManager texts = scene.texts;
@@ -31,6 +34,24 @@ public static class Program
 		taker.Pontuar(0);
 		Scene.Run(1);
 		Show("game over", "final score " + game.fScoreText.text + " | medals: " + Medals(game));
+
+		// The leaderboard
+		LeaderBoard board = scene.board;
+		board.Question();
+		Show("question", texts.upMessage.text + " " + texts.yes.text + " / " + texts.onlySee.text + " / " + texts.no.text);
+		board.Yes();
+		Show("yes", texts.nameText.text + " " + (scene.nameField.enabled ? texts.nameHint.text : board.playerName.text) + " | " + board.Label.text);
+		if (scene.nameField.enabled)
+			scene.nameField.text = "Hana";
+		scene.emailField.text = "hana@example.com";
+		Show("typed", board.playerName.text + " " + board.playerEmail.text);
+		board.RequestName();
+		Scene.Run(0.5f);
+		ShowBoard("ranking", board);
+		board.OnlySee();
+		Scene.Run(0.5f);
+		ShowBoard("top10", board);
+
 		game.ShowHint();
 		Show("medal hint", Shown(game.medalHint));
 		Scene.Run(2.1f);
@@ -53,6 +74,16 @@ public static class Program
 	private static void Show(string step, string screen)
 	{
 		Console.WriteLine("[" + step + "] " + screen);
+	}
+
+	// The rows with their icons, the player's own row marked, and the player's line below them
+	private static void ShowBoard(string step, LeaderBoard board)
+	{
+		Show(step, board.LM.worldRanking.text);
+		for (int i = 0; i < board.nameFields.Length; i++)
+			Show(step, board.nameFields[i].text + " " + board.scoreFields[i].text + (i < board.highscoresList.Length ? " " + board.iconFields[i].sprite.name : string.Empty) + (board.nameFields[i].color.Equals(board.targetColor) ? " <- you" : string.Empty));
+		if (board.yourImage.enabled)
+			Show(step, board.yourName.text + " " + board.yourScore.text + " " + board.yourImage.sprite.name);
 	}
 
 	private static string Shown(GameObject gameObject)

@@ -7,7 +7,7 @@ public class LeaderBoard : MonoBehaviour
 	private const string ADCzoneID = "YOUR_ADCOLONY_ZONE_ID";
 	private const string privateCode = "YOUR_DREAMLO_PRIVATE_CODE";
 	private const string publicCode = "YOUR_DREAMLO_PUBLIC_CODE";
-	private const string webURL = "http://dreamlo.com/lb/";
+	public string webURL = "http://dreamlo.com/lb/";
 	public LocalizationManager LM;
 	public GameObject question;
 	public GameObject input;
