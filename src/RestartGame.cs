@@ -411,12 +411,13 @@ public class RestartGame : MonoBehaviour {
     }
 
     /// <summary>
-    /// The status is ignored, so both pausing and resuming leave the game frozen on the exit
-    /// question.
+    /// Pausing leaves the game frozen on the exit question; resuming, as at launch, changes nothing.
     /// </summary>
     void OnApplicationPause(bool status){
-        exitQuestion.SetActive(true);
-        Time.timeScale = 0f;
+        if(status){
+            exitQuestion.SetActive(true);
+            Time.timeScale = 0f;
+        }
     }
 
     public void Exit(){

@@ -44,7 +44,7 @@ namespace UnityEngine
 			return prefab;
 		}
 
-		// Starts the scene: Awake and OnEnable on its active objects, then Start
+		// Starts the scene: Awake and OnEnable on its active objects, then Start, then OnApplicationPause(false) as at launch
 		public static void Start()
 		{
 			running = true;
@@ -54,6 +54,7 @@ namespace UnityEngine
 					Activate(gameObject);
 			}
 			StartPending();
+			Pause(false);
 		}
 
 		// Runs a frame of the given seconds with its touches and keys: Start, Update, then the coroutines due
