@@ -42,6 +42,7 @@ public class RestartGame : MonoBehaviour {
     public GameObject medalHint;
     public GameObject configButtom;
     private int initialHS;
+    private int lastScore;
     private BannerView bannerView;
 
     /// <summary>
@@ -376,10 +377,11 @@ public class RestartGame : MonoBehaviour {
             lancador.badSpawnRate = Mathf.Clamp(lancador.badSpawnRate + degreFrequency/2, -0.1f, 0.4f);
         }
         // A 300–304 window is used instead of == 300 because a multi-point catch can jump past
-        // 300, for example 298 + 5 = 303.
-        if(pontos >= 300 && pontos < 305){
+        // 300, for example 298 + 5 = 303; it runs only on the catch that comes from below 300.
+        if(pontos >= 300 && pontos < 305 && lastScore < 300){
             lancador.Celebration();
         }
+        lastScore = pontos;
     }
 
     /// <summary>
